@@ -112,7 +112,7 @@ public class AnalyticsManager : MonoBehaviour
         bool unsaved = false;
         bool tooManyRequests = false;
 
-        List<CustomEvent> stack = new List<CustomEvent>();
+        [SerializeField] List<CustomEvent> stack = new List<CustomEvent>();
 
         public void AddCustomEvent(CustomEvent customEvent)
         {
@@ -210,11 +210,11 @@ public class AnalyticsManager : MonoBehaviour
     //Custom Events
     [System.Serializable] private class CustomEvent
     {
-        public string eventName { get; private set; }
-        string userid;
-        Gender gender;
-        int birthyear;
-        List<CustomParameter> parameters = new List<CustomParameter>();
+        [field: SerializeField] public string eventName { get; private set; }
+        [SerializeField] string userid;
+        [SerializeField] Gender gender;
+        [SerializeField] int birthyear;
+        [SerializeField] List<CustomParameter> parameters = new List<CustomParameter>();
 
         public CustomEvent(string userid, Gender gender, int birthyear, string eventName)
         {
@@ -262,9 +262,9 @@ public class AnalyticsManager : MonoBehaviour
     }
     [System.Serializable] private class CustomParameter
     {
-        string name;
-        string value;
-        Type type;
+        [SerializeField] string name;
+        [SerializeField] string value;
+        [SerializeField] Type type;
 
         public CustomParameter(string name, string value)
         {

@@ -1,5 +1,8 @@
 using UnityEngine;
 
+/// <summary>
+/// Gesture kinds; keep the order stable if values are stored as integers.
+/// </summary>
 public enum GestureType {
 	NONE,
 	TOUCH,

@@ -1,0 +1,6 @@
+public enum InputState {
+	INACTIVE,
+	START,
+	UPDATE,
+	END
+}
