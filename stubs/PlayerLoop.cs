@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 
 namespace UnityEngine
 {
@@ -92,7 +91,10 @@ namespace UnityEngine
                 if (c.started && c.live) Call(c, message);
         }
 
-        /// <summary>Calls a parameterless method of any visibility, declared anywhere up the type chain.</summary>
+        /// <summary>
+        /// Calls a parameterless method of any visibility, declared anywhere up the type chain; as in
+        /// Unity, an exception it throws is logged and the frame goes on.
+        /// </summary>
         internal static bool Call(object target, string name)
         {
             var key = (target.GetType(), name);
@@ -104,7 +106,7 @@ namespace UnityEngine
             }
             if (method == null) return false;
             try { method.Invoke(target, null); }
-            catch (TargetInvocationException e) { ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+            catch (TargetInvocationException e) { Debug.LogError(e.InnerException); }
             return true;
         }
 
