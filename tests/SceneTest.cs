@@ -7,13 +7,15 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>Each test starts from an empty scene and time, with a PlayerPrefs file of its own.</summary>
-public abstract class SceneTest
+public abstract class SceneTest : IDisposable
 {
     protected SceneTest()
     {
         PlayerLoop.Reset();
         PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".json");
     }
+
+    public void Dispose() { File.Delete(PlayerPrefs.path); }
 
     /// <summary>T on a new inactive object, so fields can be set before Awake; Activate wakes it.</summary>
     protected static T Add<T>(params Type[] others) where T : Component
