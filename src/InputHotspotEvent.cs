@@ -39,11 +39,7 @@ public class InputHotspotEvent {
 		}
 	}
 
-	/// <summary>
-	/// OnUpdate raises onEnd, the same event as OnEnd, so listeners on onEnd run on every update.
-	/// </summary>
 	public void OnUpdate(InputResult result){
-		onEnd.Invoke ();
 		if (iInputListener != null) {
 			iInputListener.OnInputUpdate(this.hotspot, result);
 		}

@@ -28,6 +28,6 @@ public class ScaleOscillator : MonoBehaviour, ITimerListener {
     }
 
 	public void OnTimerUpdate(float time) {
-		transform.localScale = startScale.times(Vector3.one) * curve.Evaluate(time + offset);
+		transform.localScale = startScale.times(Vector3.one) * curve.Evaluate(time * speed + offset);
     }
 }

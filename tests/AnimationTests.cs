@@ -74,12 +74,13 @@ public class AnimationTests : SceneTest
         var scale = Add<ScaleOscillator>();
         scale.timer = timer;
         scale.curve = Linear();
+        scale.speed = 0.5f;
         Activate(position); Activate(rotation); Activate(scale);
 
         Step(5);
         Assert.Equal(new Vector3(1, 0.5f, 0), position.transform.localPosition);
         Assert.Equal(45f, rotation.transform.localEulerAngles.z, 2);
-        Assert.Equal(new Vector3(0.5f, 0.5f, 0.5f), scale.transform.localScale);
+        Assert.Equal(new Vector3(0.25f, 0.25f, 0.25f), scale.transform.localScale);
         timer.Pause();
         Step(3);
         Assert.Equal(0.5f, position.transform.localPosition.y, 3);

@@ -37,10 +37,10 @@ public class InputTests : SceneTest
         listener.heard.Clear();
         events.Clear();
         Input.SetKey(KeyCode.Space, true);
-        Step();
+        Step(2);
         Input.SetKey(KeyCode.Space, false);
         Step();
-        Assert.Equal(new[] { "Start SPACE", "End SPACE 0" }, listener.heard);
+        Assert.Equal(new[] { "Start SPACE", "Update SPACE", "End SPACE 0" }, listener.heard);
         Assert.Equal(new[] { "onStart SPACE", "onEnd SPACE" }, events);
     }
 
