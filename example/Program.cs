@@ -11,7 +11,6 @@ static class Program
 {
     static void Main()
     {
-        PlayerPrefs.path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "example-playerprefs.json");
         new GameObject("Main Camera", typeof(Camera));
         new GameObject("EventSystem", typeof(EventSystem));
 

@@ -72,11 +72,9 @@ namespace UnityEngine
         public int width { get; private set; }
         public int height { get; private set; }
         public int videoRotationAngle { get; private set; }
-        public bool isPlaying { get; private set; }
 
         public void Play()
         {
-            isPlaying = true;
             videoRotationAngle = deviceRotation;
         }
     }

@@ -56,13 +56,11 @@ namespace UnityEditor
     public class SerializedProperty
     {
         public SerializedObject serializedObject { get; internal set; }
-        public string name { get; internal set; }
     }
 
     public abstract class PropertyDrawer
     {
         public PropertyAttribute attribute { get; internal set; }
-        public FieldInfo fieldInfo { get; internal set; }
         public virtual void OnGUI(Rect position, SerializedProperty property, GUIContent label) { }
     }
 
@@ -95,13 +93,12 @@ namespace UnityEditor
             {
                 if (!field.IsPublic && !field.IsDefined(typeof(SerializeField)) || field.IsDefined(typeof(HideInInspector))) continue;
                 var position = new Rect(0, y += 18, 300, 18);
-                var property = new SerializedProperty { serializedObject = selection, name = field.Name };
+                var property = new SerializedProperty { serializedObject = selection };
                 var label = new GUIContent(field.Name);
                 var attribute = field.GetCustomAttributes<PropertyAttribute>().FirstOrDefault(a => drawers.Any(d => d.GetCustomAttribute<CustomPropertyDrawer>().type == a.GetType()));
                 if (attribute == null) { EditorGUI.PropertyField(position, property, label); continue; }
                 var drawer = (PropertyDrawer)Activator.CreateInstance(drawers.First(d => d.GetCustomAttribute<CustomPropertyDrawer>().type == attribute.GetType()));
                 drawer.attribute = attribute;
-                drawer.fieldInfo = field;
                 drawer.OnGUI(position, property, label);
             }
         }

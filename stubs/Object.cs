@@ -44,11 +44,6 @@ namespace UnityEngine
             return Scene.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToArray();
         }
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return Instantiate(original, null);
-        }
-
         /// <summary>
         /// Deep-copies the original's hierarchy; fields that pointed inside it point at the copies.
         /// </summary>

@@ -62,7 +62,7 @@ namespace UnityEngine.EventSystems
 
     public class EventSystem : MonoBehaviour
     {
-        public static EventSystem current { get; set; }
+        public static EventSystem current { get; private set; }
 
         public GameObject currentSelectedGameObject { get; private set; }
 

@@ -59,15 +59,15 @@ public class GestureTests : SceneTest
 
     InteractionHotspot Hotspot(string name, params GestureType[] types)
     {
-        var h = new GameObject(name).AddComponent<InteractionHotspot>();
+        var h = Add<InteractionHotspot>();
+        h.name = name;
         foreach (var type in types)
         {
             var entry = new GestureHotspotEvent { type = type, listener = listener.gameObject, onFinished = new UnityEvent() };
             entry.onFinished.AddListener(() => finished++);
             h.gestures.Add(entry);
         }
-        h.SendMessage("Awake");
-        return h;
+        return Activate(h);
     }
 
     static void Mouse(float x, float y, bool pressed, int frames = 1)
