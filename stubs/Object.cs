@@ -47,7 +47,7 @@ namespace UnityEngine
         /// <summary>
         /// Deep-copies the original's hierarchy; fields that pointed inside it point at the copies.
         /// </summary>
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
+        public static T Instantiate<T>(T original, Transform parent = null) where T : Object
         {
             GameObject source = original as GameObject ?? (original as Component).gameObject;
             var map = new Dictionary<Object, Object>();
