@@ -1,4 +1,4 @@
-// Stand-in for Unity Analytics: records each custom event with the user values set when it came,
+// Stand-in for the Unity engine: Unity Analytics. It records each custom event with the user values set when it came,
 // and answers Ok unless a test's own call has queued its next answers.
 using System.Collections.Generic;
 

@@ -1,4 +1,4 @@
-// Stand-in for the Unity editor: only what the property drawers in src/Editor/ call, and an
+// Stand-in for the Unity engine: the Unity editor, only what the property drawers in src/Editor/ call, and an
 // inspector that draws a selection's fields through them. A button reports a click when the host
 // has said which one is clicked; every field and label drawn is recorded.
 using System;
