@@ -87,7 +87,8 @@ namespace UnityEditor
         {
             var selection = new SerializedObject(targets);
             var drawers = AppDomain.CurrentDomain.GetAssemblies().SelectMany(a => a.GetTypes())
-                .Where(t => t.IsSubclassOf(typeof(PropertyDrawer)) && t.IsDefined(typeof(CustomPropertyDrawer)));
+                .Where(t => t.IsSubclassOf(typeof(PropertyDrawer)) && t.IsDefined(typeof(CustomPropertyDrawer)))
+                .ToDictionary(t => t.GetCustomAttribute<CustomPropertyDrawer>().type);
             float y = 0;
             foreach (var field in targets[0].GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
             {
@@ -95,9 +96,9 @@ namespace UnityEditor
                 var position = new Rect(0, y += 18, 300, 18);
                 var property = new SerializedProperty { serializedObject = selection };
                 var label = new GUIContent(field.Name);
-                var attribute = field.GetCustomAttributes<PropertyAttribute>().FirstOrDefault(a => drawers.Any(d => d.GetCustomAttribute<CustomPropertyDrawer>().type == a.GetType()));
+                var attribute = field.GetCustomAttributes<PropertyAttribute>().FirstOrDefault(a => drawers.ContainsKey(a.GetType()));
                 if (attribute == null) { EditorGUI.PropertyField(position, property, label); continue; }
-                var drawer = (PropertyDrawer)Activator.CreateInstance(drawers.First(d => d.GetCustomAttribute<CustomPropertyDrawer>().type == attribute.GetType()));
+                var drawer = (PropertyDrawer)Activator.CreateInstance(drawers[attribute.GetType()]);
                 drawer.attribute = attribute;
                 drawer.OnGUI(position, property, label);
             }

@@ -140,7 +140,7 @@ namespace UnityEngine
                 c.awoken = true;
                 if (c is MonoBehaviour) Call(c, "Awake");
             }
-            bool wanted = active && !c.destroyed && (!(c is Behaviour b) || b.enabled);
+            bool wanted = active && (!(c is Behaviour b) || b.enabled);
             if (wanted && !c.live)
             {
                 c.live = true;
