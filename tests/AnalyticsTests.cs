@@ -10,9 +10,14 @@ public class AnalyticsTests : SceneTest
     /// <summary>Each test is a fresh run of the game: the static stack is gone until Awake loads it.</summary>
     public AnalyticsTests()
     {
-        typeof(AnalyticsManager).GetField("eventStack", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        ForgetStack();
         new GameObject("Analytics").AddComponent<AnalyticsManager>();
         AnalyticsManager.SetUser("player", true, 1990);
+    }
+
+    static void ForgetStack()
+    {
+        typeof(AnalyticsManager).GetField("eventStack", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
     }
 
     static void Send(string name)
@@ -78,10 +83,8 @@ public class AnalyticsTests : SceneTest
         AnalyticsManager.SendEvent();
         Step();
 
-        string prefs = PlayerPrefs.path;
         PlayerLoop.Reset();
-        PlayerPrefs.path = prefs;
-        typeof(AnalyticsManager).GetField("eventStack", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        ForgetStack();
         AnalyticsManager.SetUser("someone else", false, 2000);
         new GameObject("Analytics").AddComponent<AnalyticsManager>();
         Assert.Equal(new[] { "saved", "analyticsTooManyRequests" }, Received());

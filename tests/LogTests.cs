@@ -57,9 +57,7 @@ public class LogTests : SceneTest
         Step();
         Assert.Equal("<color=white>[Game] four</color>\n<color=white>[Game] five</color>\n", log.debugField.text);
 
-        string prefs = PlayerPrefs.path;
         PlayerLoop.Reset();
-        PlayerPrefs.path = prefs;
         log = MakeLog();
         Log.m("Net", "next run");
         Step();
