@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// START on key down, UPDATE while held, END on key up.
+/// START on key down, UPDATE while held, END once the key is no longer held.
 /// </summary>
 public class KeyDetector : AInputDetector {
 
@@ -20,7 +20,7 @@ public class KeyDetector : AInputDetector {
 		}
 		if (!pressed)
 			return InputState.INACTIVE;
-		return Input.GetKeyUp (key) ? InputState.END : InputState.UPDATE;
+		return Input.GetKey (key) ? InputState.UPDATE : InputState.END;
 	}
 
 	protected override void doReset(){

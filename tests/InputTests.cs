@@ -42,22 +42,13 @@ public class InputTests : SceneTest
         Step();
         Assert.Equal(new[] { "Start SPACE", "Update SPACE", "End SPACE 0" }, listener.heard);
         Assert.Equal(new[] { "onStart SPACE", "onEnd SPACE" }, events);
-    }
 
-    [Fact]
-    public void KeyDetectorStartsUpdatesAndEnds()
-    {
-        var detector = new KeyDetector(InputType.ENTER, KeyCode.Return);
-        Assert.Equal(InputState.INACTIVE, detector.Detect());
-        Input.SetKey(KeyCode.Return, true);
-        Assert.Equal(InputState.START, detector.Detect());
-        Assert.True(detector.result.IsActive());
-        Step();
-        Assert.Equal(InputState.UPDATE, detector.Detect());
-        Input.SetKey(KeyCode.Return, false);
-        Assert.Equal(InputState.END, detector.Detect());
-        Assert.True(detector.result.IsFinished());
-        Step();
-        Assert.Equal(InputState.INACTIVE, detector.Detect());
+        listener.heard.Clear();
+        events.Clear();
+        Input.SetKey(KeyCode.Space, true);
+        Input.SetKey(KeyCode.Space, false);
+        Step(3);
+        Assert.Equal(new[] { "Start SPACE", "End SPACE 0" }, listener.heard);
+        Assert.Equal(new[] { "onStart SPACE", "onEnd SPACE" }, events);
     }
 }
