@@ -250,6 +250,7 @@ namespace UnityEngine
     {
         internal IEnumerator routine;
         internal MonoBehaviour owner;
+        internal Coroutine waiter;
         internal int frame;
         internal float until;
         internal bool endOfFrame, done;

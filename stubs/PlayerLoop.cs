@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: the scene, the frame loop that drives it, and the serializer's
 // filling of new components. PlayerLoop.Step and PlayerLoop.Reset are the host's part.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -110,6 +111,7 @@ namespace UnityEngine
             return true;
         }
 
+        /// <summary>A yielded Coroutine, or an IEnumerator run as a nested one, holds the routine until it ends.</summary>
         internal static void Resume(Coroutine co)
         {
             if (co.done) return;
@@ -117,9 +119,12 @@ namespace UnityEngine
             {
                 co.done = true;
                 co.owner.coroutines.Remove(co);
+                if (co.waiter != null) Resume(co.waiter);
                 return;
             }
             object wait = co.routine.Current;
+            if (wait is IEnumerator nested) wait = co.owner.StartCoroutine(nested);
+            if (wait is Coroutine awaited && !awaited.done) { awaited.waiter = co; co.frame = int.MaxValue; return; }
             co.endOfFrame = wait is WaitForEndOfFrame;
             co.frame = Time.frameCount + (co.endOfFrame && !endOfFrame ? 0 : 1);
             co.until = wait is WaitForSeconds w ? Time.time + w.seconds - 1e-5f : 0;

@@ -1,5 +1,5 @@
-using System;
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -53,24 +53,31 @@ public class UtilityTests : SceneTest
         Assert.Equal(0.5f, Bezier.Cubic(0.5f, 0f, 0f, 1f, 1f), 5);
     }
 
-    static IEnumerator Then(IEnumerator wait, Action done)
+    static IEnumerator AwaitTheWaits(MonoBehaviour runner, List<int> resumed)
     {
-        while (wait.MoveNext()) yield return wait.Current;
-        done();
+        yield return runner.StartCoroutine(CoroutineUtils.WaitForSecondsSkippable(1));
+        resumed.Add(Time.frameCount);
+        yield return CoroutineUtils.WaitForRealTime(0.5f);
+        resumed.Add(Time.frameCount);
+        yield return CoroutineUtils.WaitForSecondsSkippable(10);
+        resumed.Add(Time.frameCount);
     }
 
     [Fact]
-    public void SkipEndsAWaitEarlyAndTheRealTimeWaitEnds()
+    public void AwaitedWaitsResumeAfterTheirSecondsOrTheFrameAfterSkip()
     {
         var runner = new GameObject("Runner").AddComponent<Timer>();
-        bool skipped = false, waited = false;
-        runner.StartCoroutine(Then(CoroutineUtils.WaitForSecondsSkippable(10), () => skipped = true));
-        runner.StartCoroutine(Then(CoroutineUtils.WaitForRealTime(0.5f), () => waited = true));
-        Step(4);
-        Assert.False(skipped || waited);
+        var resumed = new List<int>();
+        Step(8, 0.25f);
+        runner.StartCoroutine(AwaitTheWaits(runner, resumed));
+        Step(4, 0.25f);
+        Assert.Equal(new[] { 12 }, resumed);
+        Step(2, 0.25f);
+        Assert.Equal(new[] { 12, 14 }, resumed);
+        Step(3, 0.25f);
         CoroutineUtils.skip = true;
-        Step(2);
-        Assert.True(skipped && waited);
+        Step(1, 0.25f);
+        Assert.Equal(new[] { 12, 14, 18 }, resumed);
         Assert.False(CoroutineUtils.skip);
     }
 }
