@@ -13,9 +13,10 @@ public class SFXMonitor : MonoBehaviour {
 
 	void OnEnable ()
     {
-        // Resets the flags each time a pooled copy is reused.
+        // Resets the flags and the listener each time a pooled copy is reused.
         started = false;
         ended = false;
+        listener = null;
 	} 
 
     void Awake()

@@ -37,8 +37,10 @@ public class SoundTests : SceneTest
         Assert.Equal("end", listener.heard.Last());
         Assert.False(source.gameObject.activeSelf);
 
-        SFXManager.Play(clip);
+        SFXManager.PlayPitchy(clip);
         Assert.Same(source, Playing().Single());
+        Step(12);
+        Assert.Single(listener.heard, "end");
     }
 
     [Fact]
