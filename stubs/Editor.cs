@@ -26,12 +26,16 @@ namespace UnityEngine
     {
         public static bool enabled { get; set; } = true;
 
-        /// <summary>Stand-in only: the label of the button the user clicks during the next draw.</summary>
+        /// <summary>
+        /// Stand-in only: the label of the button the user clicks during the next draw, or the field's
+        /// row and the label, as row/label.
+        /// </summary>
         public static string clicked;
+        internal static string row;
 
         public static bool Button(Rect position, string text)
         {
-            if (text != clicked) return false;
+            if (text != clicked && row + "/" + text != clicked) return false;
             clicked = null;
             return true;
         }
@@ -80,7 +84,10 @@ namespace UnityEditor
         }
     }
 
-    /// <summary>Stand-in only: draws the serialised fields of the selected objects, each through the drawer of its attribute.</summary>
+    /// <summary>
+    /// Stand-in only: draws the serialised fields of the selected objects, each through the drawer of
+    /// its attribute; a click that no button took is dropped.
+    /// </summary>
     public static class Inspector
     {
         public static void Draw(params UnityEngine.Object[] targets)
@@ -100,8 +107,10 @@ namespace UnityEditor
                 if (attribute == null) { EditorGUI.PropertyField(position, property, label); continue; }
                 var drawer = (PropertyDrawer)Activator.CreateInstance(drawers[attribute.GetType()]);
                 drawer.attribute = attribute;
+                GUI.row = field.Name;
                 drawer.OnGUI(position, property, label);
             }
+            GUI.clicked = null;
         }
     }
 }

@@ -26,6 +26,9 @@ public class EditorTests : SceneTest
         Assert.Equal(0.5f, mover.scale.ease.Evaluate(0.5f) * 4, 3);
         Assert.Equal(0.25f, mover.rotation.ease.Evaluate(0.5f), 3);
         Assert.Equal("Seconds", EditorGUI.drawn[EditorGUI.drawn.IndexOf("duration") + 1]);
+        GUI.clicked = "bouncyRecommended/In";
+        Inspector.Draw(mover);
+        Assert.Equal((1.15f, 1.15f), (mover.position.ease.Evaluate(0.8f), mover.scale.ease.Evaluate(0.8f)));
 
         Inspector.Draw(Add<PositionOscillator>());
         Assert.Contains("startPosition [disabled]", EditorGUI.drawn);
