@@ -30,9 +30,12 @@ static class Program
         var detectorObject = new GameObject("GestureDetector");
         detectorObject.SetActive(false);
         var detector = detectorObject.AddComponent<GestureDetector>();
-        detector.screenHotspot = new GameObject("Screen").AddComponent<InteractionHotspot>();
+        var screenObject = new GameObject("Screen");
+        screenObject.SetActive(false);
+        detector.screenHotspot = screenObject.AddComponent<InteractionHotspot>();
         detector.screenHotspot.gestures.Add(new GestureHotspotEvent { type = GestureType.TAP, onFinished = new UnityEvent() });
         detector.screenHotspot.gestures.Add(new GestureHotspotEvent { type = GestureType.DRAG, onFinished = new UnityEvent() });
+        screenObject.SetActive(true);
         detectorObject.SetActive(true);
         PlayerLoop.Step(0.02f);
 
