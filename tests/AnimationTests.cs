@@ -105,14 +105,18 @@ public class AnimationTests : SceneTest
         oscillator.transform.localPosition = new Vector3(5, 5, 5);
         oscillator.copyOnStart = true;
         oscillator.amplitude = 2;
-        Activate(oscillator);
+        Activate(oscillator).SendMessage("OnDrawGizmos");
         var xs = new List<float>();
+        Vector3 previous = Vector3.zero;
         for (int i = 0; i < 100; i++)
         {
             Step();
-            Vector3 offset = oscillator.transform.localPosition - new Vector3(5, 5, 5);
+            Vector3 offset = oscillator.transform.localPosition - new Vector3(5, 5, 5), moved = offset - previous;
             Assert.True(Mathf.Abs(offset.x) <= 2 && Mathf.Abs(offset.y) <= 2 && Mathf.Abs(offset.z) <= 2);
+            // The ease in-out is steepest at 1.5: amplitude 2 × slope 1 × 1.5 × 0.1 s a frame.
+            Assert.True(i == 0 || Mathf.Max(Mathf.Abs(moved.x), Mathf.Max(Mathf.Abs(moved.y), Mathf.Abs(moved.z))) <= 0.3001f);
             xs.Add(offset.x);
+            previous = offset;
         }
         Assert.True(xs.Max() - xs.Min() > 1);
     }

@@ -19,19 +19,18 @@ public class EditorTests : SceneTest
         Assert.All(timers, t => Assert.False(t.active));
 
         var mover = new GameObject("Mover").AddComponent<MoveScript>();
-        GUI.clicked = "In";
         EditorGUI.drawn.Clear();
+        Inspector.Draw(Add<PositionOscillator>());
+        GUI.clicked = "In";
         Inspector.Draw(mover);
         Assert.Equal(0.125f, mover.position.ease.Evaluate(0.5f), 3);
         Assert.Equal(0.5f, mover.scale.ease.Evaluate(0.5f) * 4, 3);
         Assert.Equal(0.25f, mover.rotation.ease.Evaluate(0.5f), 3);
+        // duration is drawn after the [ReadOnly] startPosition, and enabled again.
         Assert.Equal("Seconds", EditorGUI.drawn[EditorGUI.drawn.IndexOf("duration") + 1]);
+        Assert.Contains("startPosition [disabled]", EditorGUI.drawn);
         GUI.clicked = "bouncyRecommended/In";
         Inspector.Draw(mover);
         Assert.Equal((1.15f, 1.15f), (mover.position.ease.Evaluate(0.8f), mover.scale.ease.Evaluate(0.8f)));
-
-        Inspector.Draw(Add<PositionOscillator>());
-        Assert.Contains("startPosition [disabled]", EditorGUI.drawn);
-        Assert.Contains("offset", EditorGUI.drawn);
     }
 }

@@ -63,7 +63,7 @@ public class EffectsTests : SceneTest
     }
 
     [Fact]
-    public void VibrateStrongVibratesForATenthOfASecondLaterOnAndroid()
+    public void VibrateStrongVibratesATenthOfASecondLaterForItsLengthOnAndroidOnly()
     {
         Application.platform = RuntimePlatform.Android;
         effects.VibrateStrong();
@@ -71,6 +71,10 @@ public class EffectsTests : SceneTest
         Assert.Empty(Handheld.vibrations);
         Step(1, 0.05f);
         Assert.Equal(new long?[] { 100 }, Handheld.vibrations);
+        Application.platform = RuntimePlatform.LinuxPlayer;
+        effects.VibrateStrong();
+        Step(2, 0.05f);
+        Assert.Equal(new long?[] { 100, null }, Handheld.vibrations);
     }
 }
 

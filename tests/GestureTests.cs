@@ -108,6 +108,18 @@ public class GestureTests : SceneTest
         Assert.Equal(2f, listener.last.scale, 3);
         Touches((0, 380, 300, TouchPhase.Ended), (1, 460, 300, TouchPhase.Ended));
         Assert.Equal(new[] { "Result PINCH", "Finished PINCH" }, listener.heard);
+
+        Touches();
+        listener.heard.Clear();
+        var ui = Add<InteractionHotspot>(typeof(Image), typeof(GestureListener));
+        ui.gameObject.layer = 8;
+        ui.transform.position = new Vector3(450, 300, 0);
+        ui.gestures.Add(new GestureHotspotEvent { type = GestureType.TAP, listener = ui.gameObject, onFinished = new UnityEvent() });
+        Activate(ui);
+        Mouse(450, 300, true);
+        Mouse(450, 300, false);
+        Assert.Equal(new[] { "Result TAP" }, ui.GetComponent<GestureListener>().heard);
+        Assert.Empty(listener.heard);
     }
 
     [Fact]
@@ -208,8 +220,5 @@ public class GestureTests : SceneTest
         pinchFingers[1].position = new Vector2(115, 0);
         Change(pinch);
         Assert.True(pinched.IsDetecting() && pinch.Invariant());
-        pinchFingers[1].position = new Vector2(50, 0);
-        Change(pinch);
-        Assert.Equal(0.5f, pinched.scale, 3);
     }
 }

@@ -79,7 +79,8 @@ public class PopperTests : SceneTest
 
         var skipped = Add<ScalePopper2>();
         skipped.onAwake = skipped.skipFirst = true;
-        skipped.fwEnd = skipped.fwDuration = 1;
+        skipped.fwEnd = 2;
+        skipped.fwDuration = 1;
         skipped.fwScaleCurve = Linear();
         Activate(skipped);
         Step(12);
