@@ -62,21 +62,32 @@ namespace UnityEngine
         public FilterMode filterMode { get; set; }
     }
 
-    /// <summary>A camera feed of the size asked for; the host sets the rotation the device reports.</summary>
+    /// <summary>
+    /// A camera feed of the size asked for; the host sets the rotation the device reports. Frames
+    /// arrive from the frame after Play until Stop; before the first, the size reads 16 by 16 and the
+    /// rotation 0.
+    /// </summary>
     public class WebCamTexture : Texture
     {
         public static int deviceRotation;
 
-        public WebCamTexture(int requestedWidth, int requestedHeight) { width = requestedWidth; height = requestedHeight; }
+        int requestedWidth, requestedHeight, playFrame;
 
-        public int width { get; private set; }
-        public int height { get; private set; }
-        public int videoRotationAngle { get; private set; }
+        public WebCamTexture(int requestedWidth, int requestedHeight) { this.requestedWidth = requestedWidth; this.requestedHeight = requestedHeight; }
+
+        public bool isPlaying { get; private set; }
+        public bool didUpdateThisFrame { get { return isPlaying && Time.frameCount > playFrame; } }
+        public int width { get { return didUpdateThisFrame ? requestedWidth : 16; } }
+        public int height { get { return didUpdateThisFrame ? requestedHeight : 16; } }
+        public int videoRotationAngle { get { return didUpdateThisFrame ? deviceRotation : 0; } }
 
         public void Play()
         {
-            videoRotationAngle = deviceRotation;
+            isPlaying = true;
+            playFrame = Time.frameCount;
         }
+
+        public void Stop() { isPlaying = false; }
     }
 
     public enum RuntimePlatform { LinuxPlayer, Android }

@@ -94,7 +94,8 @@ namespace UnityEngine
 
         /// <summary>
         /// Calls a parameterless method of any visibility, declared anywhere up the type chain; as in
-        /// Unity, an exception it throws is logged and the frame goes on.
+        /// Unity, an exception it throws is logged and the frame goes on, and a routine it returns
+        /// runs as a coroutine.
         /// </summary>
         internal static bool Call(object target, string name)
         {
@@ -106,7 +107,7 @@ namespace UnityEngine
                 methods[key] = method;
             }
             if (method == null) return false;
-            try { method.Invoke(target, null); }
+            try { if (method.Invoke(target, null) is IEnumerator routine) ((MonoBehaviour)target).StartCoroutine(routine); }
             catch (TargetInvocationException e) { Debug.LogError(e.InnerException); }
             return true;
         }

@@ -109,9 +109,12 @@ public class ScreenTests : SceneTest
         device.webcamTransform = (RectTransform)device.rawImage.transform;
         device.height = 200;
         device.padding = 70;
-        Step();
-        Assert.IsType<WebCamTexture>(device.rawImage.texture);
+        Step(2);
+        var feed = Assert.IsType<WebCamTexture>(device.rawImage.texture);
         Assert.Equal(new Vector2(480, 270), device.webcamTransform.sizeDelta);
         Assert.Equal(270f, device.webcamTransform.localEulerAngles.z, 2);
+        Object.Destroy(device.gameObject);
+        Step();
+        Assert.False(feed.isPlaying);
     }
 }
