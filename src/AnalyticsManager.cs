@@ -314,9 +314,8 @@ public class AnalyticsManager : MonoBehaviour
 
         public void AddToDictionary(Dictionary<string, object> dictionary)
         {
-            // Repeating a parameter name on one event makes Dictionary.Add throw ArgumentException
-            // inside Send.
-            dictionary.Add(name, GetTrueValue());
+            // A parameter name repeated on one event keeps its last value.
+            dictionary[name] = GetTrueValue();
         }
     }
 }

@@ -44,6 +44,14 @@ public class AnalyticsTests : SceneTest
         AnalyticsManager.SetUserID("");
         Send("anonymous");
         Assert.Equal("nameless", Analytics.received.Last().userId);
+
+        AnalyticsManager.NewEvent("twice");
+        AnalyticsManager.AddParameter("count", 1);
+        AnalyticsManager.AddParameter("count", 2);
+        AnalyticsManager.SendEvent();
+        Send("after");
+        Assert.Equal(new[] { "level", "anonymous", "twice", "after" }, Received());
+        Assert.Equal(2, Analytics.received[2].parameters["count"]);
     }
 
     [Fact]
