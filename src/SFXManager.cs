@@ -86,7 +86,7 @@ public class SFXManager : MonoBehaviour
 	
 	public static void PlayPitchy(AudioClip clip, Vector3 position, float delay = 0f, bool checkPlaying = false)
 	{
-		// Unlike Play, this has no null check on instance, so it needs a woken manager.
+		if (instance == null) return;
 		instance.StartCoroutine(instance.PlayPitchyDelayed(clip, position, delay, checkPlaying));
 	}
 
@@ -112,17 +112,19 @@ public class SFXManager : MonoBehaviour
 
 	public static void PlayRandom(List<AudioClip> clips, bool checkPlaying = false)
 	{
-		// These overloads read instance.baseVolume before any null check.
+		if (instance == null) return;
 		PlayRandom(clips, Vector3.zero, instance.baseVolume, 1f, 0f, checkPlaying);
 	}
 
 	public static void PlayRandom(List<AudioClip> clips, float delay, bool checkPlaying = false)
 	{
+		if (instance == null) return;
 		PlayRandom(clips, Vector3.zero, instance.baseVolume, 1f, delay, checkPlaying);
 	}
 
 	public static void PlayRandom(List<AudioClip> clips, float pitch, float delay, bool checkPlaying = false)
 	{
+		if (instance == null) return;
 		PlayRandom(clips, Vector3.zero, instance.baseVolume, pitch, delay, checkPlaying);
 	}
 
@@ -194,6 +196,7 @@ public class SFXManager : MonoBehaviour
 		// pool when playback ends.
 		GameObject soundObject = Pool.get(instance.sfxBaseObject);
         Dump.me(soundObject);
+		soundObject.transform.position = position;
 		return soundObject.GetComponent<AudioSource>();
 	}
 

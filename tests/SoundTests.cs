@@ -62,5 +62,12 @@ public class SoundTests : SceneTest
         var random = Playing().Where(s => s.clip == other).ToArray();
         Assert.Equal(2, random.Length);
         Assert.Contains(random, s => s.pitch != 1 && s.pitch >= 0.9f && s.pitch <= 1.1f);
+
+        Object.Destroy(manager.gameObject);
+        Step();
+        int playing = Playing().Length;
+        SFXManager.PlayPitchy(clip);
+        SFXManager.PlayRandom(new List<AudioClip> { other });
+        Assert.Equal(playing, Playing().Length);
     }
 }
