@@ -9,7 +9,7 @@ public class AlphaLooper : MonoBehaviour {
 	[Header ("Settings")]
 	public float speed = 1.0f;
 	public float maxAlpha = 1.0f;
-	public float minAlpha = 1;
+	public float minAlpha = 0;
 	public AnimationCurve alphaCurve;
 
 	[Header ("References")]

@@ -43,8 +43,8 @@ public class AlphaPopper2 : MonoBehaviour {
     // Use this for initialization
     void Awake()
     {
-        // Awake runs before OnEnable and clears the flag, so only the Awake pop is skipped.
-        if (skipFirst)
+        // With onAwake set, Awake runs before OnEnable and clears the flag, so only the Awake pop is skipped.
+        if (skipFirst && onAwake)
         {
             skipFirst = false;
             return;

@@ -85,7 +85,7 @@ public class MovementPopper2: MonoBehaviour
 		transform.localPosition = fwStart;
 	}
 	void Awake() {
-		if (skipFirst) {
+		if (skipFirst && onAwake) {
 			skipFirst = false;
 			return;
 		}

@@ -37,8 +37,8 @@ public class ScalePopper2 : MonoBehaviour {
     }
 
     void Awake() {
-        // Awake always clears this flag before the first OnEnable runs.
-        if (skipFirst) {
+        // Awake clears this flag only when it would pop, so otherwise the first OnEnable pop is skipped.
+        if (skipFirst && onAwake) {
             skipFirst = false;
             return;
         }
