@@ -14,7 +14,7 @@ public class ChatMessage : MonoBehaviour
 		// Skips the shake and sound for messages enabled during the first second after startup.
 		if (Time.time > 1f)
 		{
-			Shaker.ShakeAll (V3.up, 0.5f);
+			Shaker.ShakeAll (Vector3.up, 0.5f);
 			SFXManager.Play (messageSound);
 		}
     }

@@ -17,7 +17,7 @@ public class PositionOscillator: MonoBehaviour, ITimerListener
 
 	[Header("State")]
 	[ReadOnly]
-	public Vector3 startPosition = V3.zero;
+	public Vector3 startPosition = Vector3.zero;
 
 	void Awake() {
 		// When off, the start position stays as set in the inspector.
