@@ -18,7 +18,7 @@ public class ConfettiPiece : MonoBehaviour {
 		image.color = color;
 		transform.localScale = Vector3.one * size;
 		StopAllCoroutines ();
-		StartCoroutine (flySequence ((Vector3)direction * shootDistance, Vector3.down * dropDistance, duration));
+		StartCoroutine (flySequence (direction * shootDistance, Vector3.down * dropDistance, duration));
 	}
 
 	/// <summary>

@@ -9,12 +9,11 @@ public class CoroutineUtils
 	/// Skip is shared, and the first wait to finish clears it.
 	/// </summary>
 	public static IEnumerator WaitForSecondsSkippable(float seconds) {
-		var secs = seconds;
-		wtf = secs + " ; " + skip;
-		while (secs > 0 && !skip) {
+		wtf = seconds + " ; " + skip;
+		while (seconds > 0 && !skip) {
 			yield return new WaitForEndOfFrame();
 			
-			secs -= (Time.deltaTime);
+			seconds -= Time.deltaTime;
 		}
 
 		skip = false;

@@ -150,7 +150,7 @@ public class MoveScript : MonoBehaviour {
     {
         if (!scale.enabled) return;
 
-        transform.localScale = scale.Evaluate(from.scale, to.scale, percent); ;
+        transform.localScale = scale.Evaluate(from.scale, to.scale, percent);
     }
 
     void Update()

@@ -117,7 +117,6 @@ public class MovementPopper2: MonoBehaviour
 	}
 
 	IEnumerator popSequence() {
-		Vector3 result = fwStart;
 		this.transform.localPosition = fwStart;
 		// Staggers siblings: with a delay of 0.1 and a child delay of 0.05, the third child (index
 		// 2) waits 0.2 s.
@@ -128,8 +127,7 @@ public class MovementPopper2: MonoBehaviour
 		while (time <= fwDuration) {
 			time += Time.deltaTime;
 			float percent = time / fwDuration;
-			result = fwStart.lerp( fwEnd, fwCurve.Evaluate( percent ) );
-			this.transform.localPosition = result;
+			this.transform.localPosition = fwStart.lerp( fwEnd, fwCurve.Evaluate( percent ) );
 			yield return null;
 		}
 	}
@@ -143,8 +141,7 @@ public class MovementPopper2: MonoBehaviour
 			time -= Time.deltaTime;
 			// Percent rises from 0 toward 1 as time counts down.
 			float percent = ( rvDuration - time ) / rvDuration;
-			Vector3 result = rvStart.lerp( rvEnd, rvCurve.Evaluate( percent ) );
-			this.transform.localPosition = result;
+			this.transform.localPosition = rvStart.lerp( rvEnd, rvCurve.Evaluate( percent ) );
 			
 			yield return null;
 		}

@@ -90,8 +90,6 @@ public class ValueOscillator {
 			}
 		}
 		var percent = (currentTime - previousTime) / diffTime;
-		float result = amplitude * (previousTarget + ease.Evaluate(percent) * diffTarget);
-
-		return result;
+		return amplitude * (previousTarget + ease.Evaluate(percent) * diffTarget);
 	}
 }
